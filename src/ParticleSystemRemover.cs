@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ParticleSystemRemover : MonoBehaviour {
+	/*
+	 * Automatically destroys this game object when the particle system to which this is attached finishes
+	*/
+    void Start() {
+        Destroy(gameObject, GetComponent<ParticleSystem>().main.duration);
+    }
+
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class PusherAwayer : MonoBehaviour {
+    void Update() {
+
+    }
+	void OnCollisionEnter(Collision c) {
+		
+	}
+}
