@@ -6,7 +6,7 @@ public class TankSpawner : MonoBehaviour {
 	 */
 
 	public GameObject tankPrefab; //the tank to send out
-	public float spawnInterval = 10; //seconds between two tanks
+	public float spawnInterval = 30; //seconds between two tanks
 
 	private float spawnTimer; //seconds left until the next tank
 
