@@ -5,7 +5,7 @@ public class InGameKeyboardHandler : MonoBehaviour {
 	/*
 	 * Checks for input of Escape and opens the Main scene page from the InGame page
 	 */
-    void FixedUpdate() {
+    void Update() {
         if (Input.GetKeyDown("escape")) {
             SceneManager.LoadScene("Main");
         }

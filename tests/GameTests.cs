@@ -16,7 +16,7 @@ public class MenuTests : Round {
 	[Fact]
 	public void EscapeGoesBackToMain() {
 		Input.keys.Add(KeyCode.Escape);
-		Run(1);
+		Engine.Frame(0.01f); //a frame too short for a fixed step
 		Assert.Equal("Main", SceneManager.GetActiveScene().name);
 	}
 }
