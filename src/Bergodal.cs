@@ -7,7 +7,7 @@ public class Bergodal : MonoBehaviour {
 	*/
 
     private struct Point {
-        public Vector3 ppp;
+        public Vector3 position;
         public int[] neighbours;
 
         public Point addNeighbour(int n) {
@@ -22,19 +22,19 @@ public class Bergodal : MonoBehaviour {
         }
 
         public float getMinMax(ref Point[] points, bool returnMin) {
-            float mm = ppp.magnitude;
+            float minMax = position.magnitude;
             for (int i = 0; i < neighbours.Length; i++) {
                 if (neighbours[i] == -1) break;
-                float lll = points[neighbours[i]].ppp.magnitude;
-                if ((returnMin && lll < mm) || (!returnMin && lll > mm)) mm = lll;
+                float length = points[neighbours[i]].position.magnitude;
+                if ((returnMin && length < minMax) || (!returnMin && length > minMax)) minMax = length;
             }
-            return mm + (returnMin ? -0.003f : 0.003f);
+            return minMax + (returnMin ? -0.003f : 0.003f);
         }
 
         public void scramble(ref Point[] points) {
             float mini = getMinMax(ref points, true);
             float maxi = getMinMax(ref points, false);
-            ppp = ppp.normalized * (mini + ((maxi - mini) * Random.value));
+            position = position.normalized * (mini + ((maxi - mini) * Random.value));
         }
 
     }
@@ -48,7 +48,7 @@ public class Bergodal : MonoBehaviour {
         Point[] ps = new Point[vs.Length];
 
         for (int i = 0; i < vs.Length; i++) {
-            ps[i].ppp = vs[i];
+            ps[i].position = vs[i];
             ps[i].neighbours = new int[] { -1, -1, -1, -1, -1, -1, -1, -1, -1, -1 };
         }
 
@@ -64,7 +64,7 @@ public class Bergodal : MonoBehaviour {
             ps[i].scramble(ref ps);
         
         //set vertices to modified ones
-        for (int i = 0; i < vs.Length; i++) vs[i] = ps[i].ppp;
+        for (int i = 0; i < vs.Length; i++) vs[i] = ps[i].position;
 
         m.vertices = vs;
         m.RecalculateNormals();
