@@ -34,17 +34,17 @@ public class Gravity : MonoBehaviour {
 				
 				if (Vector3.Distance(ptToUp, Vector3.zero) > 0) {
 					float h = gravityPower + vt;
-					float hh = Vector3.Distance(pt, ptToUp);
-					if (h > hh)
-						h = hh;
+					float gap = Vector3.Distance(pt, ptToUp);
+					if (h > gap)
+						h = gap;
 					transform.position = transform.position + dirToCenter * h;
 				}
 			}
 		}
 		
-		float dd = Vector3.Distance(transform.position, Vector3.zero);
-		if (dd < 499) {
-			transform.position = transform.position + dirToCenter * (dd - 500);
+		float distanceToCenter = Vector3.Distance(transform.position, Vector3.zero);
+		if (distanceToCenter < 499) {
+			transform.position = transform.position + dirToCenter * (distanceToCenter - 500);
 		}
 	}
 	
@@ -53,23 +53,23 @@ public class Gravity : MonoBehaviour {
 		Vector3 pt = Vector3.zero;
 		float mindist = float.MaxValue;
 		for (int i = 0; i < hits.Length; i++) {
-			bool failed = onlyCountThisGO == null;
-			if (!failed) {
+			bool counts = onlyCountThisGO == null;
+			if (!counts) {
 				Collider[] cs = gameObject.GetComponentsInChildren<Collider>();
 				for (int j = 0; j < cs.Length; j++) {
 					if (cs[j] == hits[i].collider) {
-						failed = true;
+						counts = true;
 						break;
 					}
 				}
 			}
-			if (failed && onlyCountThisGO == null) {
-				failed = hits[i].transform.gameObject.CompareTag("Ground");
+			if (counts && onlyCountThisGO == null) {
+				counts = hits[i].transform.gameObject.CompareTag("Ground");
 			}
-			if (failed) {
-				float vv = Vector3.Distance(hits[i].point, transform.position);
-				if (vv < mindist) {
-					mindist = vv;
+			if (counts) {
+				float distance = Vector3.Distance(hits[i].point, transform.position);
+				if (distance < mindist) {
+					mindist = distance;
 					pt = hits[i].point;
 				}
 			}
