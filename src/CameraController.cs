@@ -15,18 +15,13 @@ public class CameraController : MonoBehaviour {
     }
 
     void LateUpdate () {
-		//local coordinates for vectors
-        Vector3 up    = target.transform.up.normalized;
-        Vector3 right = target.transform.right.normalized;
-        Vector3 fwd   = target.transform.forward.normalized;
-
 		//set proper distance from planet center and translate to above the object
         transform.position = target.transform.position.normalized * (distance+target.transform.position.magnitude);
         transform.Translate(Vector3.down * yOffset, Space.Self);
 
 		//rotate to look at the target
-        Vector3 upp = target.transform.up.normalized;
+        Vector3 up = target.transform.up.normalized;
         Vector3 diff = target.transform.position - transform.position;
-        transform.rotation = Quaternion.LookRotation (diff, upp);
+        transform.rotation = Quaternion.LookRotation (diff, up);
     }
 }
