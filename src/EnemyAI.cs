@@ -28,8 +28,8 @@ public class EnemyAI : MonoBehaviour {
 	
     protected void LateUpdate() {
         var upVector = transform.position.normalized;
-        var diffVec = transform.right.normalized;
-        var fwdVec = Vector3.Cross(-upVector, diffVec);
+        var rightVec = transform.right.normalized;
+        var fwdVec = Vector3.Cross(-upVector, rightVec);
         transform.rotation = Quaternion.LookRotation(fwdVec, upVector);
     }
 

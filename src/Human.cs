@@ -32,8 +32,8 @@ public class Human : MonoBehaviour {
             theTransform.Translate(Time.deltaTime * MoveSpeed * Vector3.forward, Space.Self);
         }
         var upVector = transform.position.normalized;
-        var diffVec = transform.right.normalized;
-        var fwdVec = Vector3.Cross(-upVector, diffVec);
+        var rightVec = transform.right.normalized;
+        var fwdVec = Vector3.Cross(-upVector, rightVec);
         transform.rotation = Quaternion.LookRotation(fwdVec, upVector);
 
         if (animationControlsMovement == false) {

@@ -16,8 +16,8 @@ public class ManualTankController : MonoBehaviour {
         float fb = Input.GetAxis("Vertical");
         transform.Translate(Vector3.forward * fb * movementSpeed * Time.deltaTime, Space.Self);
         var upVector = transform.position.normalized;
-        var diffVec = transform.right.normalized;
-        var fwdVec = Vector3.Cross(-upVector, diffVec);
+        var rightVec = transform.right.normalized;
+        var fwdVec = Vector3.Cross(-upVector, rightVec);
         transform.rotation = Quaternion.LookRotation(fwdVec, upVector);
 
         //optionally control the tank's angle manually
