@@ -14,8 +14,7 @@ public class DeathAnimation : MonoBehaviour {
 
 	void Awake() {
 		//when this script is attached to a game object, we don't want the explosion animation to be playing
-		DeathAnimation thisScript = GetComponent<DeathAnimation>();
-		thisScript.enabled = false;
+		GetComponent<DeathAnimation>().enabled = false;
 	}
 
 	//call this to start exploding

@@ -16,8 +16,7 @@ public class StompAnimation : MonoBehaviour {
 	void Awake() {
 		originalScale = transform.localScale;
 		//stomp animation shouldn't be playing at the beginning
-		StompAnimation thisScript = GetComponent<StompAnimation>();
-		thisScript.enabled = false;
+		GetComponent<StompAnimation>().enabled = false;
 	}
 
 	//call this to make this object start the stomping animation and sound
